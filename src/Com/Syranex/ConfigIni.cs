@@ -36,7 +36,7 @@ namespace Com.Syranex
             {
                 // The whole file is read into memory first, so the reader is closed before any
                 // parsing begins.
-                StreamReader f = new StreamReader(Filename, Encoding.GetEncoding(Encoding));
+                StreamReader f = new StreamReader(Filename, System.Text.Encoding.GetEncoding(Encoding));
                 try
                 {
                     string line = string.Empty;
@@ -110,7 +110,7 @@ namespace Com.Syranex
                 }
             }
 
-            StreamWriter f = new StreamWriter(filename, false, Encoding.GetEncoding(Encoding));
+            StreamWriter f = new StreamWriter(filename, false, System.Text.Encoding.GetEncoding(Encoding));
             try
             {
                 foreach (string line in lines)
