@@ -31,7 +31,7 @@ namespace Com.Syranex
         /// <summary>
         /// アダプタ名から設定クラスを生成する
         /// </summary>
-        /// <param name="adapter">"ini"</param>
+        /// <param name="adapter">"ini" または "xml"</param>
         /// <param name="opts">"filename" と "encoding"</param>
         /// <returns></returns>
         public static Config factory(string adapter, Dictionary<string, object> opts)
@@ -42,6 +42,8 @@ namespace Com.Syranex
             {
                 case "ini":
                     return new ConfigIni(filename, encoding);
+                case "xml":
+                    return new ConfigXml(filename, encoding);
                 default:
                     throw new ArgumentException("Unknown config adapter: " + adapter, "adapter");
             }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -93,7 +94,8 @@ namespace Com.Syranex
         public override void Save(string filename)
         {
             List<string> lines = new List<string>();
-            foreach (string section in buf.Keys)
+            // The default section is written first, since it has no header to find it by.
+            foreach (string section in buf.Keys.OrderBy(s => string.Compare(s, DEF_SECTION, true) != 0))
             {
                 if (string.Compare(section, DEF_SECTION, true) != 0)
                 {
