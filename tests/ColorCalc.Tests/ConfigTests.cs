@@ -23,7 +23,8 @@ namespace ColorCalc.Tests
         public void Dispose()
         {
             Directory.Delete(dir, true);
-            File.Delete(Path.Combine(Common.UserDirectory, name));
+            string user = Path.Combine(Common.UserDirectory, name);
+            if (File.Exists(user)) File.Delete(user);
         }
 
         [Fact]
