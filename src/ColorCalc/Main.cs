@@ -426,11 +426,11 @@ namespace ColorCalc
 					try
 					{
 						// Math.Round rounds halves to even, e.g. 0.5 * 255 = 127.5 gives 128. A
-						// field that does not parse leaves all channels as they were.
-						byte A = (byte)Math.Round( float.Parse(edtARGBFA.Text) * 255 );
-						byte R = (byte)Math.Round( float.Parse(edtARGBFR.Text) * 255 );
-						byte G = (byte)Math.Round( float.Parse(edtARGBFG.Text) * 255 );
-						byte B = (byte)Math.Round( float.Parse(edtARGBFB.Text) * 255 );
+						// field that does not parse, or is out of 0 to 1, leaves all channels as they were.
+						byte A = checked((byte)Math.Round( float.Parse(edtARGBFA.Text) * 255 ));
+						byte R = checked((byte)Math.Round( float.Parse(edtARGBFR.Text) * 255 ));
+						byte G = checked((byte)Math.Round( float.Parse(edtARGBFG.Text) * 255 ));
+						byte B = checked((byte)Math.Round( float.Parse(edtARGBFB.Text) * 255 ));
 						edtARGB10A.Value = A;
 						edtARGB10R.Value = R;
 						edtARGB10G.Value = G;
